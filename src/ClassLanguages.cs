@@ -11,7 +11,7 @@ namespace dorreZa
     /// Switches the interface language by setting the thread cultures and reapplying each form's
     /// resx resources.
     /// </summary>
-    class ClassLanguages
+    public class ClassLanguages
     {
         //MUDA A CULTURA DO THREAD
         private static void AlteraThreadIdioma(string culture)
