@@ -67,25 +67,24 @@ namespace dorreZa
             else {
                 if (iNrDeStr == 1) iRetVal = Convert.ToInt32(sV1);
 
-                // Binary strings are joined without padding, so each part takes only the bits it
-                // needs. sV2 "2" and sV1 "1" give "10" + "1" = 5.
+                // Each part is padded to 8 bits, so sV2 "2" and sV1 "1" give 0x0201 = 513.
                 if (iNrDeStr == 2)
                     iRetVal =
-                    Convert.ToInt32((Convert.ToString(Convert.ToInt16(sV2),2)) +
-                    (Convert.ToString(Convert.ToInt16(sV1),2)), 2);
+                    Convert.ToInt32((Convert.ToString(Convert.ToInt16(sV2),2).PadLeft(8, '0')) +
+                    (Convert.ToString(Convert.ToInt16(sV1),2).PadLeft(8, '0')), 2);
 
                 if (iNrDeStr == 3)
                     iRetVal =
-                    Convert.ToInt32((Convert.ToString(Convert.ToInt16(sV3), 2)) +
-                    (Convert.ToString(Convert.ToInt16(sV2), 2)) +
-                    (Convert.ToString(Convert.ToInt16(sV1), 2)), 2);
+                    Convert.ToInt32((Convert.ToString(Convert.ToInt16(sV3), 2).PadLeft(8, '0')) +
+                    (Convert.ToString(Convert.ToInt16(sV2), 2).PadLeft(8, '0')) +
+                    (Convert.ToString(Convert.ToInt16(sV1), 2).PadLeft(8, '0')), 2);
 
                 if (iNrDeStr == 4)
                     iRetVal =
-                    Convert.ToInt32((Convert.ToString(Convert.ToInt16(sV4), 2)) +
-                    (Convert.ToString(Convert.ToInt16(sV3), 2)) +
-                    (Convert.ToString(Convert.ToInt16(sV2), 2)) +
-                    (Convert.ToString(Convert.ToInt16(sV1), 2)), 2);
+                    Convert.ToInt32((Convert.ToString(Convert.ToInt16(sV4), 2).PadLeft(8, '0')) +
+                    (Convert.ToString(Convert.ToInt16(sV3), 2).PadLeft(8, '0')) +
+                    (Convert.ToString(Convert.ToInt16(sV2), 2).PadLeft(8, '0')) +
+                    (Convert.ToString(Convert.ToInt16(sV1), 2).PadLeft(8, '0')), 2);
 
                 return iRetVal;
             }
@@ -529,6 +528,7 @@ namespace dorreZa
                     sp.Open();
 
                 //Quando Modo 1
+                bNumber = new byte[iProtocolMounted.Length + 1]; //+ uma casa, pois só Length - 1 é transmitido
                 for (int i = 0; i < iProtocolMounted.Length; i++)
                 {
                     bNumber[i] = Convert.ToByte(iProtocolMounted[i]);

@@ -940,31 +940,31 @@ namespace dorreZa
                             iCorrenteCalibracao = Convert.ToInt32(buffer[74]);
                             iTensaoCalibracao = Convert.ToInt32(buffer[75]);
                         }
-                        // For type 110 the bytes are converted to binary text without padding,
-                        // with the higher-index byte placed first. The result is then parsed in
-                        // base 10, not base 2. Only index 0 of each array is filled.
+                        // For type 110 each pair is read with the higher-index byte first, so
+                        // 0x2C at index 12 and 0x01 at index 13 give 300. Only index 0 of each
+                        // array is filled.
                         if (iEquipamento == 110)
                         {
                             // 00 mA
-                            iSaidaCorrente00mA[0] = Convert.ToInt32(Convert.ToString(Convert.ToInt16(buffer[13]), 2) + Convert.ToString(Convert.ToInt16(buffer[12]), 2));
+                            iSaidaCorrente00mA[0] = Convert.ToInt32(Convert.ToString(Convert.ToInt16(buffer[13]), 2).PadLeft(8, '0') + Convert.ToString(Convert.ToInt16(buffer[12]), 2).PadLeft(8, '0'), 2);
 
                             // 01 mA
-                            iSaidaCorrente01mA[0] = Convert.ToInt32(Convert.ToString(Convert.ToInt16(buffer[15]), 2) + Convert.ToString(Convert.ToInt16(buffer[14]), 2));
+                            iSaidaCorrente01mA[0] = Convert.ToInt32(Convert.ToString(Convert.ToInt16(buffer[15]), 2).PadLeft(8, '0') + Convert.ToString(Convert.ToInt16(buffer[14]), 2).PadLeft(8, '0'), 2);
 
                             // 04 mA
-                            iSaidaCorrente04mA[0] = Convert.ToInt32(Convert.ToString(Convert.ToInt16(buffer[17]), 2) + Convert.ToString(Convert.ToInt16(buffer[16]), 2));
+                            iSaidaCorrente04mA[0] = Convert.ToInt32(Convert.ToString(Convert.ToInt16(buffer[17]), 2).PadLeft(8, '0') + Convert.ToString(Convert.ToInt16(buffer[16]), 2).PadLeft(8, '0'), 2);
 
                             // 05 mA
-                            iSaidaCorrente05mA[0] = Convert.ToInt32(Convert.ToString(Convert.ToInt16(buffer[19]), 2) + Convert.ToString(Convert.ToInt16(buffer[18]), 2));
+                            iSaidaCorrente05mA[0] = Convert.ToInt32(Convert.ToString(Convert.ToInt16(buffer[19]), 2).PadLeft(8, '0') + Convert.ToString(Convert.ToInt16(buffer[18]), 2).PadLeft(8, '0'), 2);
 
                             // 10 mA
-                            iSaidaCorrente10mA[0] = Convert.ToInt32(Convert.ToString(Convert.ToInt16(buffer[21]), 2) + Convert.ToString(Convert.ToInt16(buffer[20]), 2));
+                            iSaidaCorrente10mA[0] = Convert.ToInt32(Convert.ToString(Convert.ToInt16(buffer[21]), 2).PadLeft(8, '0') + Convert.ToString(Convert.ToInt16(buffer[20]), 2).PadLeft(8, '0'), 2);
 
                             // 20 mA
-                            iSaidaCorrente20mA[0] = Convert.ToInt32(Convert.ToString(Convert.ToInt16(buffer[23]), 2) + Convert.ToString(Convert.ToInt16(buffer[22]), 2));
+                            iSaidaCorrente20mA[0] = Convert.ToInt32(Convert.ToString(Convert.ToInt16(buffer[23]), 2).PadLeft(8, '0') + Convert.ToString(Convert.ToInt16(buffer[22]), 2).PadLeft(8, '0'), 2);
 
                             // Leituras restantes
-                            iDesvioResistencia = Convert.ToInt32(Convert.ToString(Convert.ToInt16(buffer[25]), 2) + Convert.ToString(Convert.ToInt16(buffer[24]), 2));
+                            iDesvioResistencia = Convert.ToInt32(Convert.ToString(Convert.ToInt16(buffer[25]), 2).PadLeft(8, '0') + Convert.ToString(Convert.ToInt16(buffer[24]), 2).PadLeft(8, '0'), 2);
                         }
 
                         // Type 120 uses the same big-endian pairs as type 100, but only one value
