@@ -5,7 +5,7 @@ PRELOAD = $(CURDIR)/stubs/bin/ptyserial.so
 LINHA = $(CURDIR)/obj/linha
 MONO_ENV = env MONO_IOMAP=all LD_PRELOAD=$(PRELOAD)
 
-.PHONY: build test example clean
+.PHONY: build test example
 
 build:
 	mkdir -p stubs/bin
@@ -23,7 +23,5 @@ example: build
 	for i in $$(seq 50); do [ -e $(LINHA)B ] && break; sleep 0.1; done; \
 	$(MONO_ENV) mono stubs/Equipamento/bin/Debug/Equipamento.exe $(LINHA)A & EQUIPAMENTO=$$!; sleep 2; \
 	xvfb-run -a $(MONO_ENV) mono examples/bin/Debug/Exemplo.exe $(LINHA)B; RC=$$?; \
-	sleep 1; kill $$EQUIPAMENTO $$SOCAT; exit $$RC
+	sleep 1; kill $$EQUIPAMENTO $$SOCAT; wait; exit $$RC
 
-clean:
-	rm -rf obj stubs/bin src/bin src/obj tests/bin tests/obj examples/bin examples/obj stubs/Equipamento/bin stubs/Equipamento/obj
