@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.IO.Ports;
 using System.Threading;
@@ -88,8 +89,30 @@ namespace dorreZa.Tests
         }
     }
 
+    // Base dos testes: roda na cultura do programa (pt-BR, em que as datas das respostas são lidas)
+    // e devolve no fim as culturas que a thread tinha
+    public class TestesEmPortugues
+    {
+        CultureInfo ciAntes, ciInterfaceAntes;
+
+        [SetUp]
+        public void GuardaCulturas()
+        {
+            ciAntes = Thread.CurrentThread.CurrentCulture;
+            ciInterfaceAntes = Thread.CurrentThread.CurrentUICulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("pt-BR");
+        }
+
+        [TearDown]
+        public void RestauraCulturas()
+        {
+            Thread.CurrentThread.CurrentCulture = ciAntes;
+            Thread.CurrentThread.CurrentUICulture = ciInterfaceAntes;
+        }
+    }
+
     // Base dos testes da linha: sp é a porta do programa, spEquipamento a outra ponta do par
-    public class TestesDaLinha
+    public class TestesDaLinha : TestesEmPortugues
     {
         protected SerialPort sp, spEquipamento;
         protected string sArquivo = Path.Combine(Application.StartupPath, "arquivo.txt");

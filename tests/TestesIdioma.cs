@@ -5,24 +5,8 @@ using NUnit.Framework;
 namespace dorreZa.Tests
 {
     [TestFixture]
-    public class TestesIdioma
+    public class TestesIdioma : TestesEmPortugues
     {
-        CultureInfo ciAntes, ciInterfaceAntes;
-
-        [SetUp]
-        public void Guarda()
-        {
-            ciAntes = Thread.CurrentThread.CurrentCulture;
-            ciInterfaceAntes = Thread.CurrentThread.CurrentUICulture;
-        }
-
-        [TearDown]
-        public void Restaura()
-        {
-            Thread.CurrentThread.CurrentCulture = ciAntes;
-            Thread.CurrentThread.CurrentUICulture = ciInterfaceAntes;
-        }
-
         static string[] Textos(FormTeste f)
         {
             return new[] { f.Text, f.labelTopo.Text, f.labelPainel.Text, f.arquivoMenuItem.Text, f.sairMenuItem.Text, f.salvarButton.Text };
@@ -43,7 +27,6 @@ namespace dorreZa.Tests
         [Test]
         public void ChangeCulture_AplicaAArvoreOsMenusEOsBotoesSoNaCulturaDaInterface()
         {
-            Thread.CurrentThread.CurrentCulture = new CultureInfo("pt-BR");
             FormTeste f = new FormTeste();
 
             ClassLanguages.ChangeCulture(f, "en-US");

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
-using System.Threading;
 using NUnit.Framework;
 
 namespace dorreZa.Tests
@@ -12,22 +10,12 @@ namespace dorreZa.Tests
     {
         ClassModulo cModulo;
         ClassModule2 cModule2 = new ClassModule2();
-        CultureInfo ciAntes;
         DateTime d13_12_26 = new DateTime(2026, 12, 13);
 
-        //As datas da resposta são lidas na cultura do programa (pt-BR)
         [SetUp]
-        public void Prepara()
+        public void Cria()
         {
             cModulo = new ClassModulo();
-            ciAntes = Thread.CurrentThread.CurrentCulture;
-            Thread.CurrentThread.CurrentCulture = new CultureInfo("pt-BR");
-        }
-
-        [TearDown]
-        public void Restaura()
-        {
-            Thread.CurrentThread.CurrentCulture = ciAntes;
         }
 
         int Verifica(byte[] buffer)

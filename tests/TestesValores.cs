@@ -1,31 +1,20 @@
 using System.Collections.Generic;
 using System.Data;
-using System.Globalization;
 using System.Linq;
-using System.Threading;
 using NUnit.Framework;
 
 namespace dorreZa.Tests
 {
     [TestFixture]
-    public class TestesValores
+    public class TestesValores : TestesEmPortugues
     {
         ClassModulo cModulo;
         ClassModule2 cModule2 = new ClassModule2();
-        CultureInfo ciAntes;
 
         [SetUp]
-        public void Prepara()
+        public void Cria()
         {
             cModulo = new ClassModulo();
-            ciAntes = Thread.CurrentThread.CurrentCulture;
-            Thread.CurrentThread.CurrentCulture = new CultureInfo("pt-BR");
-        }
-
-        [TearDown]
-        public void Restaura()
-        {
-            Thread.CurrentThread.CurrentCulture = ciAntes;
         }
 
         [Test]
