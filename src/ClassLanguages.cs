@@ -116,7 +116,7 @@ namespace dorreZa
                     continue;
 
                 //Procura os ToolStripMenuItem
-                ToolStripItem toolStripItem = (ToolStripMenuItem)col[i];
+                ToolStripItem toolStripItem = col[i];
 
                 if (toolStripItem.GetType() == typeof(ToolStripMenuItem))
                 {
@@ -139,8 +139,8 @@ namespace dorreZa
                 if (col[i].GetType() == typeof(ToolStripSeparator))
                     continue;
 
-                //Procura os ToolStripButton
-                ToolStripItem toolStripItem = (ToolStripButton)col[i];
+                //Procura os itens da barra (botões, rótulos, caixas)
+                ToolStripItem toolStripItem = col[i];
 
                 res.ApplyResources(toolStripItem, toolStripItem.Name, lang);
             }

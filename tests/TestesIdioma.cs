@@ -9,7 +9,7 @@ namespace dorreZa.Tests
     {
         static string[] Textos(FormTeste f)
         {
-            return new[] { f.Text, f.labelTopo.Text, f.labelPainel.Text, f.arquivoMenuItem.Text, f.sairMenuItem.Text, f.salvarButton.Text };
+            return new[] { f.Text, f.labelTopo.Text, f.labelPainel.Text, f.arquivoMenuItem.Text, f.sairMenuItem.Text, f.salvarButton.Text, f.idiomaLabel.Text };
         }
 
         [Test]
@@ -32,10 +32,10 @@ namespace dorreZa.Tests
             ClassLanguages.ChangeCulture(f, "en-US");
             Assert.AreEqual("pt-BR", Thread.CurrentThread.CurrentCulture.Name);
             Assert.AreEqual("en-US", Thread.CurrentThread.CurrentUICulture.Name);
-            CollectionAssert.AreEqual(new[] { "Form", "Top", "Panel", "File", "Exit", "Save" }, Textos(f));
+            CollectionAssert.AreEqual(new[] { "Form", "Top", "Panel", "File", "Exit", "Save", "Language" }, Textos(f));
 
             ClassLanguages.ChangeCulture(f, "pt-BR");
-            CollectionAssert.AreEqual(new[] { "Formulário", "Topo", "Painel", "Arquivo", "Sair", "Salvar" }, Textos(f));
+            CollectionAssert.AreEqual(new[] { "Formulário", "Topo", "Painel", "Arquivo", "Sair", "Salvar", "Idioma" }, Textos(f));
 
             Assert.Throws<CultureNotFoundException>(() => ClassLanguages.ChangeCulture(f, "xx-nada"));
         }
