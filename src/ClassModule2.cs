@@ -335,8 +335,8 @@ namespace dorreZa
 
             //Envia os dados através do Serial Port
             if (!sp.IsOpen) sp.Open();
-            // Mode 0 writes one byte per call and stops after the first 128. A command or CRC
-            // equal to 128 ends the packet early.
+            // Mode 0 writes one byte per call and stops after the stop byte 128 at index 5; a
+            // command or CRC equal to 128 does not end the packet.
             if (iTransmissionMode == 0)
             {
                 //Quando Modo0
@@ -346,7 +346,7 @@ namespace dorreZa
 
                     sp.Write(bNumber, 0, 1);
 
-                    if (byteTX[i] == 128)
+                    if (byteTX[i] == 128 && i > 4)
                         break;
                 }
 
@@ -365,7 +365,7 @@ namespace dorreZa
                 for (int i = 0; i < byteTX.Length; i++)
                 {
                     bNumber[i] = Convert.ToByte(byteTX[i]);
-                    if (byteTX[i] == 128)
+                    if (byteTX[i] == 128 && i > 4)
                         break;
                 }
                 // The calling thread then blocks for iTimeOut ms so the reply can arrive. Nothing
@@ -406,7 +406,7 @@ namespace dorreZa
 
                     sp.Write(bNumber, 0, 1);
 
-                    if (byteTX[i] == 128)
+                    if (byteTX[i] == 128 && i > 4)
                     {
                         iRetVal = 1;
                         break;
@@ -417,13 +417,13 @@ namespace dorreZa
 
             if (iTransmissionMode == 1)
             {
-                bNumber = new byte[byteTX.Length];
+                bNumber = new byte[6];
 
                 //Envia o pacote completo no modo 1
                 for (int i = 0; i < byteTX.Length; i++)
                 {
                     bNumber[i] = Convert.ToByte(byteTX[i]);
-                    if (byteTX[i] == 128)
+                    if (byteTX[i] == 128 && i > 4)
                     {
                         iRetVal = 1;
                         break;
@@ -568,9 +568,10 @@ namespace dorreZa
                         byte[] buffer = new byte[iBytes];
                         sp.Read(buffer, 0, iBytes);
 
-                        for (int j = 0; j < buffer.Length; j++)
+                        // The end marker is the first 128 after the counted data and the CRC.
+                        for (int j = 4; j < buffer.Length; j++)
                         {
-                            if (buffer[j] == 128)
+                            if (buffer[j] == 128 && j > buffer[2] + 3)
                             {
                                 iBytes = j + 1;
                                 break;
@@ -578,16 +579,17 @@ namespace dorreZa
                         }
 
                         //Monta o processo para verificar o CRC
-                        int iQuantidade = buffer.Length;
+                        int iQuantidade = iBytes;
                         int[] iDados = new int[iQuantidade];
 
                         for (int x = 0; x < iQuantidade; x++)
                             iDados[x] = buffer[x];
 
-                        // The CRC covers every byte except the last two. In a 31-byte reply it
-                        // sits at index 29, just before the 128 end marker. A mismatch or a
-                        // different equipment byte retries.
-                        if (buffer[29] == CalcCRC(iDados, iQuantidade - 2))
+                        // The CRC covers every byte of the frame except the last two. Only a
+                        // 31-byte reply is the identification; its CRC sits at index 29, just
+                        // before the 128 end marker. Another length, a mismatch or a different
+                        // equipment byte retries.
+                        if (iQuantidade == 31 && buffer[29] == CalcCRC(iDados, iQuantidade - 2))
                         {
                             //VERIFICA SE É O EQUIPAMENTO                            
                             if (buffer[3] == iEquipment)

@@ -60,9 +60,9 @@ namespace dorreZa.Tests
             CollectionAssert.AreEqual(bPedido, Recebido());
             Assert.AreEqual(1, cModule2.DetectaIDProdutoComRetorno(sp, 0, 9, 0));
             CollectionAssert.AreEqual(bPedido, Recebido());
-            //Modo 1: o pedido e o resto dos 250 bytes em zeros
+            //Modo 1: só os seis bytes do pedido
             Assert.AreEqual(1, cModule2.DetectaIDProdutoComRetorno(sp, 0, 9, 1));
-            CollectionAssert.AreEqual(Apoio.QuadroComZeros(250, 9, 0), Recebido());
+            CollectionAssert.AreEqual(bPedido, Recebido());
             Assert.AreEqual(0, cModule2.DetectaIDProdutoComRetorno(sp, 0, 9, 2));
             CollectionAssert.IsEmpty(Recebido());
         }
@@ -79,6 +79,10 @@ namespace dorreZa.Tests
             Assert.AreEqual(2, cModule2.makeValidEquipment(sp, 0, 5, 0, 100, "2.0"));
 
             Assert.AreEqual(1, cModule2.makeValidEquipment(sp, 0, 5, 1, 100, "2.0"));
+
+            //Uma resposta curta não é a identificação: tenta de novo e fica sem resposta
+            Responde(Apoio.Quadro(0, 100));
+            Assert.AreEqual(1, cModule2.makeValidEquipment(sp, 0, 5, 0, 100, "2.0"));
         }
 
         [Test]
