@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using System.IO.Ports;
 using System.Windows.Forms;
 using Microsoft.Win32;
@@ -321,6 +322,7 @@ namespace dorreZa
             catch (Exception erro)
             {
                 sStatus = "Não pode ler o arquivo. Pode estar corrompido! \n\nMensagem de erro: \n" + erro.ToString();
+                return;
             }
             // Each line must be a binary number of at most 8 significant bits. A larger value
             // makes Convert.ToByte throw, and a non-binary line makes the parse throw.
@@ -360,6 +362,7 @@ namespace dorreZa
             catch (Exception erro)
             {
                 sStatus = "Não pode ler o arquivo. Pode estar corrompido! \n\nMensagem de erro: \n" + erro.ToString();
+                return;
             }
             TXinDecimalGlobal(lListDados, 1, iHardware);
             // Length n + 5 covers start, command, count, the n data bytes, CRC and stop. For
@@ -397,6 +400,7 @@ namespace dorreZa
             catch (Exception erro)
             {
                 sStatus = "Não pode ler o arquivo. Pode estar corrompido! \n\nMensagem de erro: \n" + erro.ToString();
+                return;
             }
             TXinDecimalGlobal(lListDados, 1, iHardware);
 
@@ -449,6 +453,7 @@ namespace dorreZa
             catch (Exception erro)
             {
                 sStatus = "Não pode ler o arquivo. Pode estar corrompido! \n\nMensagem de erro: \n" + erro.ToString();
+                return;
             }
             TXinDecimalGlobal(lListDados, iCommand, iHardware);
 
@@ -572,6 +577,7 @@ namespace dorreZa
             catch (Exception erro)
             {
                 sStatus = "Não pode ler o arquivo. Pode estar corrompido! \n\nMensagem de erro: \n" + erro.ToString();
+                return;
             }
             TXinDecimal_EP4(lListDados);
             if (!sp.IsOpen) sp.Open();
@@ -605,6 +611,7 @@ namespace dorreZa
             catch (Exception erro)
             {
                 sStatus = "Não pode ler o arquivo. Pode estar corrompido! \n\nMensagem de erro: \n" + erro.ToString();
+                return;
             }
             TXinDecimal_EP3(lListDados);
             if (!sp.IsOpen) sp.Open();
@@ -638,6 +645,7 @@ namespace dorreZa
             catch (Exception erro)
             {
                 sStatus = "Não pode ler o arquivo. Pode estar corrompido! \n\nMensagem de erro: \n" + erro.ToString();
+                return;
             }
             TXinDecimal_NumeroSerie(lListDados);
             if (!sp.IsOpen) sp.Open();
@@ -662,13 +670,13 @@ namespace dorreZa
             byteTX[4] = Convert.ToByte(CalcCRC(byteTX, 4));
             byteTX[5] = 128;
             if (!sp.IsOpen) sp.Open();
-            // Sending stops at the first byte equal to 128, which normally is the stop byte at
-            // index 5. The rest of the 250-byte buffer is not sent.
+            // Sending stops at the stop byte 128 at index 5; a command or CRC equal to 128 does
+            // not end it. The rest of the 250-byte buffer is not sent.
             for (int i = 0; i < byteTX.Length; i++)
             {
                 bNumber[0] = Convert.ToByte(byteTX[i]);
                 sp.Write(bNumber, 0, 1);
-                if (byteTX[i] == 128)
+                if (byteTX[i] == 128 && i > 4)
                 {
                     break;
                 }
@@ -678,8 +686,8 @@ namespace dorreZa
         }
 
         /// <summary>
-        /// Same request as DetectaIDProduto. It returns 1 once a 128 byte has been written and 0 if
-        /// none was found in the buffer.
+        /// Same request as DetectaIDProduto. It returns 1 once the stop byte 128 has been written
+        /// and 0 if none was found in the buffer.
         /// </summary>
         public int DetectaIDProdutoComRetorno(SerialPort sp, int iTimeOut, int iComando)
         {
@@ -697,7 +705,7 @@ namespace dorreZa
             {
                 bNumber[0] = Convert.ToByte(byteTX[i]);
                 sp.Write(bNumber, 0, 1);
-                if (byteTX[i] == 128)
+                if (byteTX[i] == 128 && i > 4)
                 {
                     iReturn = 1;
                     break;
@@ -787,9 +795,9 @@ namespace dorreZa
                     if (iNBytes == 0) bTerminaLeituraCRC = true;
                 }
 
-                // A 128 seen after the data count has reached zero is treated as the stop byte and
-                // ends parsing. Any 128 that arrives before the count runs out is treated as data.
-                if (buffer[i] == 128 & iNBytes == 0)
+                // A 128 seen after the CRC byte is treated as the stop byte and ends parsing. Any
+                // 128 among the data or as the CRC itself is not.
+                if (buffer[i] == 128 & iNBytes == 0 & iCRCRecebido != -1 & i > iCRCPosicao)
                 {
                     if ((iComando == 0) || (iComando == 9) || (iComando == 10))
                     {
@@ -802,10 +810,10 @@ namespace dorreZa
                             sTemp += Convert.ToString(Convert.ToInt16(buffer[5]), 2).PadLeft(8, '0');
                             sTemp += Convert.ToString(Convert.ToInt16(buffer[6]), 2).PadLeft(8, '0');
                             iNumeroSerie = Convert.ToInt32(sTemp, 2);
-                            // Bytes 7, 8 and 9 are joined with slashes and parsed with the current
-                            // culture, so the day/month order follows the machine's regional
-                            // settings. A combination that is not a valid date throws.
-                            dCalibragem = Convert.ToDateTime(buffer[7].ToString() + "/" + buffer[8].ToString() + "/" + buffer[9].ToString());
+                            // Bytes 7, 8 and 9 are joined with slashes and parsed as day/month/year
+                            // (pt-BR), whatever the machine's regional settings. A combination
+                            // that is not a valid date throws.
+                            dCalibragem = Convert.ToDateTime(buffer[7].ToString() + "/" + buffer[8].ToString() + "/" + buffer[9].ToString(), CultureInfo.GetCultureInfo("pt-BR"));
                             // Recebeu Versão do Firmware como comando 0 (ESP2) ou 9|10 (ESP3)
                             if (buffer.Length == 14)
                             {
@@ -839,9 +847,9 @@ namespace dorreZa
                             sTemp += Convert.ToString(Convert.ToInt16(buffer[5]), 2).PadLeft(8, '0');
                             sTemp += Convert.ToString(Convert.ToInt16(buffer[6]), 2).PadLeft(8, '0');
                             iNumeroSerie = Convert.ToInt32(sTemp, 2);
-                            dCalibragem = Convert.ToDateTime(buffer[7].ToString() + "/" + buffer[8].ToString() + "/" + buffer[9].ToString());
+                            dCalibragem = Convert.ToDateTime(buffer[7].ToString() + "/" + buffer[8].ToString() + "/" + buffer[9].ToString(), CultureInfo.GetCultureInfo("pt-BR"));
 
-                            dFabricacao = Convert.ToDateTime(buffer[7].ToString() + "/" + buffer[8].ToString() + "/" + buffer[9].ToString());
+                            dFabricacao = Convert.ToDateTime(buffer[7].ToString() + "/" + buffer[8].ToString() + "/" + buffer[9].ToString(), CultureInfo.GetCultureInfo("pt-BR"));
                             iModoTransmissao = Convert.ToInt16(buffer[10]);
                             // Versions here are formatted as hexadecimal, so 0x10 0x03 becomes
                             // "10.3". The shorter layouts print the byte values in decimal.
@@ -883,7 +891,7 @@ namespace dorreZa
                         sTemp += Convert.ToString(Convert.ToInt16(buffer[5]), 2).PadLeft(8, '0');
                         sTemp += Convert.ToString(Convert.ToInt16(buffer[6]), 2).PadLeft(8, '0');
                         iNumeroSerie = Convert.ToInt32(sTemp, 2);
-                        dFabricacao = Convert.ToDateTime(buffer[7].ToString() + "/" + buffer[8].ToString() + "/" + buffer[9].ToString());
+                        dFabricacao = Convert.ToDateTime(buffer[7].ToString() + "/" + buffer[8].ToString() + "/" + buffer[9].ToString(), CultureInfo.GetCultureInfo("pt-BR"));
                         sVersaoFirmware = buffer[10] + "." + buffer[11];
                         // Type 100 sends five 16-bit big-endian values for each current point,
                         // plus the resistance deviation. For example, 0x01 0x2C gives 300. The
@@ -1379,6 +1387,7 @@ namespace dorreZa
             catch (Exception erro)
             {
                 sStatus = "Não pode ler o arquivo. Pode estar corrompido! \n\nMensagem de erro: \n" + erro.ToString();
+                return;
             }
             TXinDecimalCalendarioRelogio(lListDados);
             if (!sp.IsOpen) sp.Open();
@@ -1759,7 +1768,8 @@ namespace dorreZa
                 if (listTemp.Count > 0)
                 {
                     // CreateSubKey opens the existing key for writing. The key from OpenSubKey
-                    // above is read-only.
+                    // above is read-only, and is closed first.
+                    oReg.Close();
                     oReg = Registry.CurrentUser.CreateSubKey(@"SOFTWARE\ELECTRON");
                     if (listTemp.IndexOf("Path") != -1)
                         oReg.SetValue("Path", @"C:\Fornecedor");
@@ -1826,8 +1836,8 @@ namespace dorreZa
                 oReg.SetValue("LanguageNumber", 1);
                 oReg.SetValue("TemperatureScale", "0");
                 oReg.SetValue("SettingsTools", 0);
-                oReg.Close();
             }
+            oReg.Close();
         }
         /// <summary>
         /// Returns "" for names not listed or when the key is missing. Numeric values come back as

@@ -89,7 +89,7 @@ namespace dorreZa.Tests
         }
     }
 
-    // Base dos testes: roda na cultura do programa (pt-BR, em que as datas das respostas são lidas)
+    // Base dos testes: roda na cultura do programa (pt-BR, com a vírgula decimal)
     // e devolve no fim as culturas que a thread tinha
     public class TestesEmPortugues
     {

@@ -107,12 +107,13 @@ namespace dorreZa.Tests
         }
 
         [Test]
-        public void EnviaConfiguracoesGlobal_SemArquivoTxtDeixaOStatus()
+        public void EnviaConfiguracoes_SemArquivoTxtDeixaOStatusENaoEnvia()
         {
             File.Delete(sArquivo);
-            cModulo.EnviaConfiguracoesGlobal(sp, 0, 1);
+            cModulo.EnviaConfiguracoes(sp, 0);
             StringAssert.StartsWith("Não pode ler o arquivo.", cModulo.sStatus);
-            CollectionAssert.AreEqual(Apoio.Quadro(1), Recebido());
+            cModulo.EnviaConfiguracoesGlobal(sp, 0, 1);
+            CollectionAssert.IsEmpty(Recebido());
         }
 
         [Test]

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
+using System.Threading;
 using NUnit.Framework;
 
 namespace dorreZa.Tests
@@ -39,6 +41,15 @@ namespace dorreZa.Tests
             Assert.AreEqual(new object[] { 100, 123456, d13_12_26, d13_12_26, 1, "10.3", "2.A", 31 }, new object[] { cModulo.IEquipamento,
                 cModulo.INumeroSerie, cModulo.DCalibragem, cModulo.DFabricacao, cModulo.IModoTransmissao, cModulo.SVersaoHardware, cModulo.SVersao, cModulo.IWhatMNO });
             CollectionAssert.AreEqual(Enumerable.Range(1, 14), cModulo.IArrayOpcoes);
+
+            //Um 128 como último dado não é o byte de fim
+            Assert.AreEqual(1, Verifica(Apoio.Quadro(0, 41, 0x01, 0xE2, 0x40, 13, 12, 26, 1, 128)));
+            Assert.AreEqual("1.128", cModulo.SVersao);
+
+            //A data vem em dia/mês/ano, mesmo numa cultura com o mês primeiro
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
+            Assert.AreEqual(1, Verifica(b31));
+            Assert.AreEqual(new[] { d13_12_26, d13_12_26 }, new[] { cModulo.DCalibragem, cModulo.DFabricacao });
 
             b31[29] ^= 1;
             Assert.AreEqual(0, Verifica(b31));
