@@ -45,8 +45,6 @@ namespace dorreZa
         //RETORNA A MENSAGEM NA CULTURA SELECIONADA
         public static string RetornaMensagem(string NomeMensagem)
         {
-            CultureInfo ci = CultureInfo.CurrentCulture;
-            CultureInfo uci = CultureInfo.CurrentUICulture;
             ResourceManager Res = new ResourceManager(typeof(Mensagens));            
             // GetString falls back through parent cultures and returns null when no set has the
             // key.
@@ -105,12 +103,8 @@ namespace dorreZa
         /// </summary>
         private static void ApplyResourceToToolStripItemCollection(ToolStripItemCollection col, ComponentResourceManager res, CultureInfo lang)
         {
-            int iIndex = 0;
             for (int i = 0; i < col.Count; i++)
             {
-                if (i >= 15)
-                    iIndex++;
-
                 //Pula o separator
                 if (col[i].GetType() == typeof(ToolStripSeparator))
                     continue;
