@@ -56,7 +56,6 @@ namespace dorreZa
             // upward. Returns -1 when all four are empty.
             int iNrDeStr = 0;
             int iRetVal = 0;
-            iRetVal = 0;
             if (sV1 != "") iNrDeStr++;
             if (sV2 != "") iNrDeStr++;
             if (sV3 != "") iNrDeStr++;
@@ -98,22 +97,11 @@ namespace dorreZa
             // gives an empty list.
             List<string> lDados = new List<string>();
             List<int> lDados_Aux = new List<int>();
-            List<int> lDados_Bytes = new List<int>();
-            
+
             //Corta o que não é
             for (int i = 3; i < (buffer[2] + 3); i++)
                 lDados_Aux.Add(buffer[i]);
 
-            //Exclusão dos 3 primeiros bytes e dos 5 últimos da string recebida
-            lDados_Bytes = new List<int>();
-            for (int i = 0; i < (buffer.Length); i++)
-            {
-                if ((i >= (buffer.Length - 5)) || (i <= 2))
-                    continue;
-
-                lDados_Bytes.Add(buffer[i]);
-            }
-            
             #region Extrai os dados sobre o número de linhas
             //Carrega na variável final. Este não separa por linha de equipamento somente por linha de byte.
             if (iNLines == 1)
@@ -216,7 +204,7 @@ namespace dorreZa
 
             // IDs count the rows already in the table. NewRow does not add the row, so the caller
             // must add each row before building the next, or IDs repeat.
-            thisRow[0] = Convert.ToInt32(dtValues.Rows.Count) + 1;
+            thisRow[0] = dtValues.Rows.Count + 1;
             thisRow[1] = dbValue.ToString();
             thisRow[2] = iPlus1000;
             thisRow[3] = iDecimalPlaces;
@@ -224,7 +212,7 @@ namespace dorreZa
             thisRow[5] = sValCharsBits;
 
             return thisRow;
-        }//fim do DoValuesTable08
+        }//fim do DoValuesRow08
 
         public DataRow DoValuesRow16(decimal dbValue, int iDecimalPlaces, int iPlus1000, DataTable dtValues)
         {
@@ -241,7 +229,7 @@ namespace dorreZa
             if (sValCharsBits.Length > 16)
                 sValCharsBits = sValCharsBits.Substring(sValCharsBits.Length - 16, 16);
 
-            thisRow[0] = Convert.ToInt32(dtValues.Rows.Count) + 1;
+            thisRow[0] = dtValues.Rows.Count + 1;
             thisRow[1] = dbValue.ToString();
             thisRow[2] = iPlus1000;
             thisRow[3] = iDecimalPlaces;
@@ -249,7 +237,7 @@ namespace dorreZa
             thisRow[5] = sValCharsBits;
 
             return thisRow;
-        }//fim do DoValuesTable16
+        }//fim do DoValuesRow16
 
         public DataRow DoValuesRow32(decimal dbValue, int iDecimalPlaces, int iPlus1000, DataTable dtValues)
         {
@@ -263,7 +251,7 @@ namespace dorreZa
             // Negative values already give 32 characters of two's complement.
             string sValCharsBits = Convert.ToString(iValueRegistered100, 2).PadLeft(32, '0');
 
-            thisRow[0] = Convert.ToInt32(dtValues.Rows.Count) + 1;
+            thisRow[0] = dtValues.Rows.Count + 1;
             thisRow[1] = dbValue.ToString();
             thisRow[2] = iPlus1000;
             thisRow[3] = iDecimalPlaces;
@@ -271,7 +259,7 @@ namespace dorreZa
             thisRow[5] = sValCharsBits;
 
             return thisRow;
-        }//fim do DoValuesTable32
+        }//fim do DoValuesRow32
 
         public void Save16Bits(int i16Bits)
         {
@@ -310,10 +298,10 @@ namespace dorreZa
                 dValueConverted = dValue;
 
             if (iScale == 1) // FAHRENHEIT;
-                dValueConverted = (dValue - 32) / Convert.ToDecimal(1.8);
+                dValueConverted = (dValue - 32) / 1.8m;
 
             if (iScale == 2) // KELVIN;
-                dValueConverted = dValue - Convert.ToDecimal(273.15);
+                dValueConverted = dValue - 273.15m;
 
             return dValueConverted;
         }//fim do ConvertToScaleCelsius
@@ -322,7 +310,7 @@ namespace dorreZa
         public void DetectaIDProduto(SerialPort sp, int iTimeOut, int iCommand, int iTransmissionMode)
         {
             //Monta o pacote para envio         
-            Array.Clear(byteTX, 0, 250);
+            Array.Clear(byteTX, 0, byteTX.Length);
             // The packet is start byte 200, the command, data length 1, one data byte 0, a CRC
             // over the first four bytes, and end marker 128.
             byteTX[0] = 200;
@@ -370,7 +358,7 @@ namespace dorreZa
                 }
                 // The calling thread then blocks for iTimeOut ms so the reply can arrive. Nothing
                 // is read here.
-                sp.Write(bNumber, 0, bNumber.Length); //Transmite os dados contidos na array bNumber_ 
+                sp.Write(bNumber, 0, bNumber.Length); //Transmite os dados contidos na array bNumber
 
 
             }//Quando:[iTransmissionMode == 1]
@@ -387,7 +375,7 @@ namespace dorreZa
             int iRetVal = 0;
 
             //Monta o pacote para envio         
-            Array.Clear(byteTX, 0, 250);
+            Array.Clear(byteTX, 0, byteTX.Length);
             byteTX[0] = 200;
             byteTX[1] = iCommand;
             byteTX[2] = 1;               //quantity of bytes to send [max possible byte is 252 + CRC]
@@ -429,7 +417,7 @@ namespace dorreZa
                         break;
                     }
                 }
-                sp.Write(bNumber, 0, bNumber.Length); //Transmite os dados contidos na array bNumber_ 
+                sp.Write(bNumber, 0, bNumber.Length); //Transmite os dados contidos na array bNumber
 
 
             }//Quando:[iTransmissionMode == 1]
