@@ -20,8 +20,6 @@ namespace dorreZa
         // Variaveis para montar o pacote do protocolo de comunicação
         #region - Variáveis Auxiliares -
         List<string> listDadosBinario = new List<string>();
-        List<string> listDadosDecimalParaLer = new List<string>();
-        List<string> listDadosDecimalParaSalvar = new List<string>();
         int iCount = 0;
         Dictionary<int, string> tbVetor = new Dictionary<int, string>();
         #endregion
@@ -306,7 +304,7 @@ namespace dorreZa
         public void EnviaConfiguracoes(SerialPort sp, int iTimeOut)
         {
             List<string> lListDados = new List<string>();
-            string sCaminho = Application.StartupPath.ToString() + @"\arquivo.txt";
+            string sCaminho = Application.StartupPath + @"\arquivo.txt";
             try
             {
                 using (System.IO.StreamReader sr = new System.IO.StreamReader(sCaminho))
@@ -314,8 +312,7 @@ namespace dorreZa
                     String sLinha;
                     while ((sLinha = sr.ReadLine()) != null)
                     {
-                        string sValor = sLinha;
-                        lListDados.Add(sValor);
+                        lListDados.Add(sLinha);
                     }
                 }
             }
@@ -346,7 +343,7 @@ namespace dorreZa
         {
 
             List<string> lListDados = new List<string>();
-            string sCaminho = Application.StartupPath.ToString() + @"\arquivo.txt";
+            string sCaminho = Application.StartupPath + @"\arquivo.txt";
             try
             {
                 using (System.IO.StreamReader sr = new System.IO.StreamReader(sCaminho))
@@ -354,8 +351,7 @@ namespace dorreZa
                     String sLinha;
                     while ((sLinha = sr.ReadLine()) != null)
                     {
-                        string sValor = sLinha;
-                        lListDados.Add(sValor);
+                        lListDados.Add(sLinha);
                     }
                 }
             }
@@ -384,7 +380,7 @@ namespace dorreZa
         public void EnviaConfiguracoesGlobalModoTransmissao(SerialPort sp, int iTimeOut, int iHardware, int iTransmissao)
         {
             List<string> lListDados = new List<string>();
-            string sCaminho = Application.StartupPath.ToString() + @"\arquivo.txt";
+            string sCaminho = Application.StartupPath + @"\arquivo.txt";
             try
             {
                 using (System.IO.StreamReader sr = new System.IO.StreamReader(sCaminho))
@@ -392,8 +388,7 @@ namespace dorreZa
                     String sLinha;
                     while ((sLinha = sr.ReadLine()) != null)
                     {
-                        string sValor = sLinha;
-                        lListDados.Add(sValor);
+                        lListDados.Add(sLinha);
                     }
                 }
             }
@@ -437,7 +432,7 @@ namespace dorreZa
         public void EnviaConfiguracoesGlobalModoTransmissao(SerialPort sp, int iTimeOut, int iHardware, int iTransmission, int iCommand)
         {
             List<string> lListDados = new List<string>();
-            string sCaminho = Application.StartupPath.ToString() + @"\arquivo.txt";
+            string sCaminho = Application.StartupPath + @"\arquivo.txt";
             try
             {
                 using (System.IO.StreamReader sr = new System.IO.StreamReader(sCaminho))
@@ -445,8 +440,7 @@ namespace dorreZa
                     String sLinha;
                     while ((sLinha = sr.ReadLine()) != null)
                     {
-                        string sValor = sLinha;
-                        lListDados.Add(sValor);
+                        lListDados.Add(sLinha);
                     }
                 }
             }
@@ -514,7 +508,7 @@ namespace dorreZa
 
             // The frame is built inline here instead of through a TXinDecimal helper, using the
             // same layout: 200, command, count, data, CRC, 128.
-            System.Array.Clear(byteTX, 0, 250);
+            System.Array.Clear(byteTX, 0, byteTX.Length);
             byteTX[0] = 200;
             byteTX[1] = iCommand;
             // The count byte becomes the total number of slices across all rows. More than 245
@@ -561,7 +555,7 @@ namespace dorreZa
         public void EnviaConfiguracoes_EP4(SerialPort sp, int iTimeOut)
         {
             List<string> lListDados = new List<string>();
-            string sCaminho = Application.StartupPath.ToString() + @"\arquivo.txt";
+            string sCaminho = Application.StartupPath + @"\arquivo.txt";
             try
             {
                 using (System.IO.StreamReader sr = new System.IO.StreamReader(sCaminho))
@@ -569,8 +563,7 @@ namespace dorreZa
                     String sLinha;
                     while ((sLinha = sr.ReadLine()) != null)
                     {
-                        string sValor = sLinha;
-                        lListDados.Add(sValor);
+                        lListDados.Add(sLinha);
                     }
                 }
             }
@@ -595,7 +588,7 @@ namespace dorreZa
         public void EnviaConfiguracoes_EP3(SerialPort sp, int iTimeOut)
         {
             List<string> lListDados = new List<string>();
-            string sCaminho = Application.StartupPath.ToString() + @"\arquivo.txt";
+            string sCaminho = Application.StartupPath + @"\arquivo.txt";
             try
             {
                 using (System.IO.StreamReader sr = new System.IO.StreamReader(sCaminho))
@@ -603,8 +596,7 @@ namespace dorreZa
                     String sLinha;
                     while ((sLinha = sr.ReadLine()) != null)
                     {
-                        string sValor = sLinha;
-                        lListDados.Add(sValor);
+                        lListDados.Add(sLinha);
                     }
                 }
             }
@@ -629,7 +621,7 @@ namespace dorreZa
         public void Transmitir_NumeroSerie(SerialPort sp, int iTimeOut)
         {
             List<string> lListDados = new List<string>();
-            string sCaminho = Application.StartupPath.ToString() + @"\arquivo.txt";
+            string sCaminho = Application.StartupPath + @"\arquivo.txt";
             try
             {
                 using (System.IO.StreamReader sr = new System.IO.StreamReader(sCaminho))
@@ -637,8 +629,7 @@ namespace dorreZa
                     String sLinha;
                     while ((sLinha = sr.ReadLine()) != null)
                     {
-                        string sValor = sLinha;
-                        lListDados.Add(sValor);
+                        lListDados.Add(sLinha);
                     }
                 }
             }
@@ -662,7 +653,7 @@ namespace dorreZa
         /// </summary>
         public void DetectaIDProduto(SerialPort sp, int iTimeOut, int iComando)
         {
-            System.Array.Clear(byteTX, 0, 250);
+            System.Array.Clear(byteTX, 0, byteTX.Length);
             byteTX[0] = 200;
             byteTX[1] = iComando;
             byteTX[2] = 1;
@@ -692,7 +683,7 @@ namespace dorreZa
         public int DetectaIDProdutoComRetorno(SerialPort sp, int iTimeOut, int iComando)
         {
             int iReturn = 0;
-            System.Array.Clear(byteTX, 0, 250);
+            System.Array.Clear(byteTX, 0, byteTX.Length);
             byteTX[0] = 200;
             byteTX[1] = iComando;
             byteTX[2] = 1;
@@ -730,7 +721,7 @@ namespace dorreZa
             string sBin_3 = sBin.Substring(16, 8);
             string sBin_4 = sBin.Substring(24, 8);
 
-            System.Array.Clear(byteTX, 0, 250);
+            System.Array.Clear(byteTX, 0, byteTX.Length);
             byteTX[0] = 200;
             byteTX[1] = iComando;
             byteTX[2] = 4;
@@ -1244,7 +1235,7 @@ namespace dorreZa
             }
             if (Temp < 0 || Temp > 255)
             {
-                sStatus = ("Erro de CRC!");
+                sStatus = "Erro de CRC!";
             }
             return Temp;
         }
@@ -1256,10 +1247,10 @@ namespace dorreZa
         private void TXinDecimalGlobal(List<string> lListDados, int iComando, int iTypeHard)
         {
             int iTotalDados = lListDados.Count;
-            if (iTypeHard == 1) System.Array.Clear(byteTX, 0, 250);
+            if (iTypeHard == 1) System.Array.Clear(byteTX, 0, byteTX.Length);
             // Clearing for type 41 follows the existing note that sending a zero makes the module
             // not recognised.
-            if (iTypeHard == 41) System.Array.Clear(byteTX, 0, 250); // aqui se transmitir ZERO, ele não reconhece o Modulo
+            if (iTypeHard == 41) System.Array.Clear(byteTX, 0, byteTX.Length); // aqui se transmitir ZERO, ele não reconhece o Modulo
             byteTX[0] = 200;
             byteTX[1] = iComando;
             byteTX[2] = iTotalDados;
@@ -1282,7 +1273,7 @@ namespace dorreZa
         private void TXinDecimal(List<string> lListDados)
         {
             int iTotalDados = lListDados.Count;
-            System.Array.Clear(byteTX, 0, 250);
+            System.Array.Clear(byteTX, 0, byteTX.Length);
             byteTX[0] = 200;
             byteTX[1] = 1;
             byteTX[2] = iTotalDados;
@@ -1305,7 +1296,7 @@ namespace dorreZa
         private void TXinDecimal(List<int> lListDados)
         {
             int iTotalDados = lListDados.Count;
-            System.Array.Clear(byteTX, 0, 250);
+            System.Array.Clear(byteTX, 0, byteTX.Length);
             byteTX[0] = 200;
             byteTX[1] = 1;
             byteTX[2] = iTotalDados;
@@ -1327,7 +1318,7 @@ namespace dorreZa
         private void TXinDecimal_EP4(List<string> lListDados)
         {
             int iTotalDados = lListDados.Count;
-            System.Array.Clear(byteTX_EP4, 0, 47);
+            System.Array.Clear(byteTX_EP4, 0, byteTX_EP4.Length);
             byteTX_EP4[0] = 200;
             byteTX_EP4[1] = 1;
             byteTX_EP4[2] = iTotalDados;
@@ -1348,7 +1339,7 @@ namespace dorreZa
         private void TXinDecimal_EP3(List<string> lListDados)
         {
             int iTotalDados = lListDados.Count;
-            System.Array.Clear(byteTX_EP3, 0, 47);
+            System.Array.Clear(byteTX_EP3, 0, byteTX_EP3.Length);
             byteTX_EP3[0] = 200;
             byteTX_EP3[1] = 1;
             byteTX_EP3[2] = iTotalDados;
@@ -1371,7 +1362,7 @@ namespace dorreZa
         public void EnviaConfiguracoesCalendarioRelogio(SerialPort sp, int iTimeOut)
         {
             List<string> lListDados = new List<string>();
-            string sCaminho = Application.StartupPath.ToString() + @"\arquivo.txt";
+            string sCaminho = Application.StartupPath + @"\arquivo.txt";
             try
             {
                 using (System.IO.StreamReader sr = new System.IO.StreamReader(sCaminho))
@@ -1379,8 +1370,7 @@ namespace dorreZa
                     String sLinha;
                     while ((sLinha = sr.ReadLine()) != null)
                     {
-                        string sValor = sLinha;
-                        lListDados.Add(sValor);
+                        lListDados.Add(sLinha);
                     }
                 }
             }
@@ -1480,7 +1470,7 @@ namespace dorreZa
         private void TXinDecimalCalendarioRelogio(List<string> lListDados)
         {
             int iTotalDados = lListDados.Count;
-            System.Array.Clear(byteTX, 0, 250);
+            System.Array.Clear(byteTX, 0, byteTX.Length);
             byteTX[0] = 200;
             byteTX[1] = 11;
             byteTX[2] = iTotalDados;
@@ -1503,7 +1493,7 @@ namespace dorreZa
         private void TXinDecimalCalendarioRelogio(List<string> lListDados, int iEquipamento)
         {
             int iTotalDados = lListDados.Count;
-            System.Array.Clear(byteTX, 0, 250);
+            System.Array.Clear(byteTX, 0, byteTX.Length);
             byteTX[0] = 200;
             if (iEquipamento == 100) byteTX[1] = 99;
             if (iEquipamento == 11 || iEquipamento == 12 || iEquipamento == 14)
@@ -1533,7 +1523,7 @@ namespace dorreZa
         private void TXinDecimalCalendarioRelogio(List<string> lListDados, int iEquipamento, string sVersaoFirmware)
         {
             int iTotalDados = lListDados.Count;
-            System.Array.Clear(byteTX, 0, 250);
+            System.Array.Clear(byteTX, 0, byteTX.Length);
             byteTX[0] = 200;
             if (sVersaoFirmware == "1.1" || sVersaoFirmware == "1.2")
             {
@@ -1565,7 +1555,7 @@ namespace dorreZa
         private void TXinDecimal_NumeroSerie(List<string> lListDados)
         {
             int iTotalDados = lListDados.Count;
-            System.Array.Clear(byteTX_SN, 0, 14);
+            System.Array.Clear(byteTX_SN, 0, byteTX_SN.Length);
             byteTX_SN[0] = 200;
             byteTX_SN[1] = 10;
             byteTX_SN[2] = iTotalDados;
@@ -1591,7 +1581,7 @@ namespace dorreZa
         public void BinarioToDecimal(List<string> lListDados, int iCMD, int iTypeData)
         {
             int iTotalDados = lListDados.Count;
-            System.Array.Clear(byteTX, 0, 250);
+            System.Array.Clear(byteTX, 0, byteTX.Length);
             byteTX[0] = 200;
             byteTX[1] = iCMD;
             byteTX[2] = iTotalDados;
@@ -1717,7 +1707,7 @@ namespace dorreZa
 
             if (iDecimalPlaces == 9) iValorBin = Convert.ToInt32(dTemp); // Caso para número Inteiro
 
-            string sReturn = string.Empty; ;
+            string sReturn = string.Empty;
             if (iValorBin > 255)
             {
                 sReturn = Convert.ToString(iValorBin, 2).PadLeft(16, '0');
@@ -1770,7 +1760,7 @@ namespace dorreZa
                     // CreateSubKey opens the existing key for writing. The key from OpenSubKey
                     // above is read-only, and is closed first.
                     oReg.Close();
-                    oReg = Registry.CurrentUser.CreateSubKey(@"SOFTWARE\ELECTRON");
+                    oReg = Registry.CurrentUser.CreateSubKey(sCaminho);
                     if (listTemp.IndexOf("Path") != -1)
                         oReg.SetValue("Path", @"C:\Fornecedor");
                     if (listTemp.IndexOf("SerialNumber") != -1)
@@ -1799,7 +1789,7 @@ namespace dorreZa
             }
             else
             {
-                oReg = Registry.CurrentUser.CreateSubKey(@"SOFTWARE\ELECTRON");
+                oReg = Registry.CurrentUser.CreateSubKey(sCaminho);
                 // A brand-new key gets a longer default Path than the one used when only the Path
                 // value is missing.
                 oReg.SetValue("Path", @"C:\Fornecedor\MasterTempFull");
@@ -1825,7 +1815,7 @@ namespace dorreZa
             RegistryKey oReg = Registry.CurrentUser.OpenSubKey(sCaminho, true);
             if (oReg == null)
             {
-                oReg = Registry.CurrentUser.CreateSubKey(@"SOFTWARE\ELECTRON");
+                oReg = Registry.CurrentUser.CreateSubKey(sCaminho);
                 oReg.SetValue("Path", @"C:\Fornecedor");
                 oReg.SetValue("SerialNumber", 0);
                 oReg.SetValue("DriveSDCard", "");
@@ -1874,8 +1864,8 @@ namespace dorreZa
             RegistryKey oReg = Registry.CurrentUser.OpenSubKey(sCaminho, true);
             if (oReg != null)
             {
-                if (sRegistry == "DriveSDCard") oReg.SetValue("DriveSDCard", (string)sValue);
-                if (sRegistry == "Path") oReg.SetValue("Path", (string)sValue);
+                if (sRegistry == "DriveSDCard") oReg.SetValue("DriveSDCard", sValue);
+                if (sRegistry == "Path") oReg.SetValue("Path", sValue);
                 if (sRegistry == "SerialNumber") oReg.SetValue("SerialNumber", Convert.ToInt32(sValue));
                 if (sRegistry == "NewRecords_LT") oReg.SetValue("NewRecords_LT", Convert.ToInt32(sValue));
                 if (sRegistry == "NewRecords_LE") oReg.SetValue("NewRecords_LE", Convert.ToInt32(sValue));
@@ -1925,7 +1915,6 @@ namespace dorreZa
         /// </summary>
         public decimal MakeDataConsistency_IntegerDecimal(string sValue, System.Windows.Forms.Control ctrl, int iPlus, int iNumberDigits)
         {
-            System.Windows.Forms.NumericUpDown num = ctrl as System.Windows.Forms.NumericUpDown;
             decimal DValue = Convert.ToDecimal(sValue) - iPlus;
             // The digit count is taken before rounding, and includes any sign or decimal point in
             // the text.
@@ -1941,8 +1930,8 @@ namespace dorreZa
             }
             if (iNumberDigits == 4)
             {
-                DValue = Convert.ToDecimal(DValue) / 10;
-                if (iCount > iNumberDigits) DValue = Convert.ToDecimal(DValue) / 10;
+                DValue = DValue / 10;
+                if (iCount > iNumberDigits) DValue = DValue / 10;
             }
             return DValue;
         }
