@@ -1614,7 +1614,7 @@ namespace dorreZa
         {
             List<string> lListDados = new List<string>();
             int iCMD = 3;
-            int iLenth = 2;
+            int iTypeData = 2;
             try
             {
                 foreach (DataRow dr in dt.Rows)
@@ -1628,7 +1628,7 @@ namespace dorreZa
                 // are still framed and sent.
                 sStatus = "Não pode ler a tabela na memória com os Endereços Realocados! \n\nMensagem de erro: \n" + erro.ToString();
             }
-            BinarioToDecimal(lListDados, iCMD, iLenth);
+            BinarioToDecimal(lListDados, iCMD, iTypeData);
             int iSend = lListDados.Count + 5;
             if (!sp.IsOpen) sp.Open();
             for (int x = 0; x < iSend; x++)
@@ -1685,7 +1685,7 @@ namespace dorreZa
             return new KeyValuePair<string, string>(sMorSignificative, sLesSignificative);
         }
 
-        /// <Async>
+        /// <summary>
         /// Realiza a conversão de Decimal para Binário e retorna em uma string de 8 dígitos de comprimento fixo.
         /// </summary> 
         /// 
@@ -1722,15 +1722,15 @@ namespace dorreZa
         public decimal Reverte_CasasDecimais(string sStr, int iDecimalPlaces)
         {
             double dTemp = double.Parse(sStr);
-            decimal iValorBin = new decimal();
-            if (iDecimalPlaces == 0) iValorBin = Convert.ToDecimal(dTemp / 1);
-            if (iDecimalPlaces == 1) iValorBin = Convert.ToDecimal(dTemp / 10);
-            if (iDecimalPlaces == 2) iValorBin = Convert.ToDecimal(dTemp / 100);
-            if (iDecimalPlaces == 3) iValorBin = Convert.ToDecimal(dTemp / 1000);
+            decimal dValor = 0;
+            if (iDecimalPlaces == 0) dValor = Convert.ToDecimal(dTemp / 1);
+            if (iDecimalPlaces == 1) dValor = Convert.ToDecimal(dTemp / 10);
+            if (iDecimalPlaces == 2) dValor = Convert.ToDecimal(dTemp / 100);
+            if (iDecimalPlaces == 3) dValor = Convert.ToDecimal(dTemp / 1000);
 
-            if (iDecimalPlaces == 9) iValorBin = Convert.ToDecimal(dTemp); // Caso para número Inteiro
+            if (iDecimalPlaces == 9) dValor = Convert.ToDecimal(dTemp); // Caso para número Inteiro
 
-            return iValorBin;
+            return dValor;
         }
 
         #region - Manipulação de Registros -
@@ -1894,20 +1894,20 @@ namespace dorreZa
         }
         #endregion
 
-        /// <Async>
+        /// <summary>
         /// Converte o valor para inteiro sem vírgula conforme o número de casas decimais.
         /// </summary> 
         public int TheValueWithoutComma(string sStr, int iDecimalPlaces)
         {
             double dTemp = double.Parse(sStr);
-            int iValorBin = 0;
-            if (iDecimalPlaces == 0) iValorBin = Convert.ToInt32(dTemp * 1);
-            if (iDecimalPlaces == 1) iValorBin = Convert.ToInt32(dTemp * 10);
-            if (iDecimalPlaces == 2) iValorBin = Convert.ToInt32(dTemp * 100);
-            if (iDecimalPlaces == 3) iValorBin = Convert.ToInt32(dTemp * 1000);
+            int iValorSemVirgula = 0;
+            if (iDecimalPlaces == 0) iValorSemVirgula = Convert.ToInt32(dTemp * 1);
+            if (iDecimalPlaces == 1) iValorSemVirgula = Convert.ToInt32(dTemp * 10);
+            if (iDecimalPlaces == 2) iValorSemVirgula = Convert.ToInt32(dTemp * 100);
+            if (iDecimalPlaces == 3) iValorSemVirgula = Convert.ToInt32(dTemp * 1000);
 
-            if (iDecimalPlaces == 9) iValorBin = Convert.ToInt32(dTemp); // Caso para número Inteiro
-            return iValorBin;
+            if (iDecimalPlaces == 9) iValorSemVirgula = Convert.ToInt32(dTemp); // Caso para número Inteiro
+            return iValorSemVirgula;
         }
         /// <summary>
         /// Subtracts iPlus, then shifts the value by one decimal place according to iNumberDigits.
